@@ -13,8 +13,8 @@ namespace UnityEngine
 		public string name { get; set; }
 
 		/// <summary>
-		/// Only GameObjects are destroyed: they turn inactive, are no longer found and their
-		/// behaviours stop. Null is ignored.
+		/// Only GameObjects are destroyed: they turn inactive, are no longer found, and their
+		/// behaviours get OnDisable and stop. Null is ignored.
 		/// </summary>
 		public static void Destroy(Object obj)
 		{
@@ -24,7 +24,11 @@ namespace UnityEngine
 			go.SetActive(false);
 			GameObject.all.Remove(go);
 			foreach (Component c in go.components)
-				Engine.behaviours.Remove(c as MonoBehaviour);
+			{
+				MonoBehaviour b = c as MonoBehaviour;
+				if (b != null && Engine.behaviours.Remove(b))
+					Engine.Call(b, "OnDisable");
+			}
 		}
 	}
 

@@ -40,7 +40,7 @@ namespace UnityEngine.SceneManagement
 		}
 
 		/// <summary>
-		/// Ends the open scene (OnDisable runs, its objects are destroyed) and opens the next. Where
+		/// Ends the open scene (its objects are destroyed, so OnDisable runs) and opens the next. Where
 		/// this project has a class NAME + "Controller", that scene is built: a GameObject with the
 		/// controller, each public field of an engine type filled with a fresh object named after the
 		/// field (a GameObject starts hidden, as the overlays and popups do), then its Start runs.
@@ -48,10 +48,6 @@ namespace UnityEngine.SceneManagement
 		/// </summary>
 		public static void LoadScene(string sceneName)
 		{
-			foreach (GameObject go in objects)
-				foreach (Component c in go.components)
-					if (c is MonoBehaviour)
-						Engine.Call((MonoBehaviour)c, "OnDisable");
 			foreach (GameObject go in objects)
 				Object.Destroy(go);
 			objects.Clear();
