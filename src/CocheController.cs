@@ -59,7 +59,8 @@ public class CocheController : MonoBehaviour
 	private AdRequest request_v;
 
 	/// <summary>
-	/// Set only when a connection existed at start; the ad object is created only in that case.
+	/// Set when init_video found a connection and attached the handlers; until then OnVideo calls
+	/// init_video again.
 	/// </summary>
 	private bool tiene_publi_video=false;
 	/// <summary>
@@ -242,15 +243,27 @@ public class CocheController : MonoBehaviour
 		MonoBehaviour.print("HandleRewardBasedVideoLeftApplication event received");
 	}
 
+	void OnEnable()
+	{
+		// Attaches the handlers again when the screen resumes after OnDisable removed them.
+		if (rewardBasedVideo != null)
+		{
+			init_video();
+		}
+	}
+
 	void OnDisable()
 	{
-        // Only three of the seven handlers are removed here; the rest stay attached to the shared
-        // RewardBasedVideoAd instance.
-        if (AndroidNativeFunctions.isConnectInternet() && rewardBasedVideo != null)
+        // All seven handlers leave the shared RewardBasedVideoAd instance, with or without a connection.
+        if (rewardBasedVideo != null)
         {
             rewardBasedVideo.OnAdLoaded -= this.HandleRewardBasedVideoLoaded_v;
+            rewardBasedVideo.OnAdFailedToLoad -= this.HandleRewardBasedVideoFailedToLoad_v;
+            rewardBasedVideo.OnAdOpening -= this.HandleRewardBasedVideoOpened_v;
+            rewardBasedVideo.OnAdStarted -= this.HandleRewardBasedVideoStarted_v;
             rewardBasedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded_v;
             rewardBasedVideo.OnAdClosed -= this.HandleRewardBasedVideoClosed_v;
+            rewardBasedVideo.OnAdLeavingApplication -= this.HandleRewardBasedVideoLeftApplication_v;
         }
 	}
 
@@ -708,8 +721,11 @@ public class CocheController : MonoBehaviour
 	{
         if (AndroidNativeFunctions.isConnectInternet())
         {
-            // rewardBasedVideo exists only if a connection was present at Start; if it came later,
-            // this dereferences null.
+            // The connection may have come after Start, so the ad object is made here then.
+            if (!tiene_publi_video)
+            {
+                init_video();
+            }
             if (this.rewardBasedVideo.IsLoaded())
             {
                 this.rewardBasedVideo.Show();

@@ -8,8 +8,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts with the last screen closed (with the connection on, so its ad handlers come off),
-/// no saved values and a connection; it sets the Globale fields that it reads.
+/// Each test starts with the last screen closed, no saved values and a connection; it sets the Globale
+/// fields that it reads.
 /// </summary>
 public abstract class Pantalla
 {

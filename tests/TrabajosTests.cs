@@ -73,6 +73,10 @@ public class TrabajosTests : Pantalla
 	public void VideoWatchedToTheEndPaysOnItsEvents()
 	{
 		PlayerPrefs.SetInt("dineroFull", 0);
+		CocheController dejada = Abre<CocheController>("Coche");
+		AndroidNativeFunctions.connectionOverride = false;
+		dejada.OnBack();
+		AndroidNativeFunctions.connectionOverride = true;
 		CocheController coche = Abre<CocheController>("Coche");
 		Engine.Step(0.1f);
 
@@ -80,7 +84,9 @@ public class TrabajosTests : Pantalla
 		Assert.Equal("0", coche.dinerito.text);
 		string salida = Consola(() => Engine.Step(0.1f));
 
-		Assert.Contains("Rewarded event received", salida);
+		// The screen left without a connection no longer hears the shared video's events.
+		Assert.Single(salida.Split('\n'), linea => linea.Contains("Opened event received"));
+		Assert.Single(salida.Split('\n'), linea => linea.Contains("Rewarded event received"));
 		Assert.Equal("100", coche.dinerito.text);
 		Assert.Equal(100, PlayerPrefs.GetInt("dineroFull", 0));
 	}
@@ -99,6 +105,9 @@ public class TrabajosTests : Pantalla
 		coche = Abre<CocheController>("Coche");
 		Assert.Equal("[toast] You need internet connection", Consola(coche.OnVideo).Trim());
 		Assert.Equal("100", coche.dinerito.text);
+		AndroidNativeFunctions.connectionOverride = true;
+		coche.OnVideo();
+		Assert.Equal("200", coche.dinerito.text);
 	}
 
 	[Fact]
