@@ -647,8 +647,6 @@ public class ClasificacionController : MonoBehaviour {
     /// </summary>
     private string formato_tiempo(float tiempo)
     {
-        string txt_tiempo = string.Empty;
-
         var minutes = Mathf.Floor(tiempo / 60);
         // The float remainder keeps the whole-second part within 0–59, for non-negative input.
         var seconds = Mathf.Floor(tiempo % 60);
@@ -657,9 +655,7 @@ public class ClasificacionController : MonoBehaviour {
         var fraction = Mathf.Floor(tiempo * 1000);
         fraction = fraction % 1000;
 
-        txt_tiempo = string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, fraction);
-
-        return txt_tiempo;
+        return string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, fraction);
     }
 		
 	/// <summary>

@@ -573,7 +573,6 @@ public class CocheController : MonoBehaviour
 	public string genera_nombre()
 	{
 		int varLetraNom1, varLetraNom2,varLetraNom3;
-		string varNombreFinal = string.Empty;
 
 		// The int Range excludes 90, so letters run from 'A' to 'Y'; a name like "QXB" is three of
 		// these.
@@ -581,9 +580,7 @@ public class CocheController : MonoBehaviour
 		varLetraNom2=UnityEngine.Random.Range(65, 90);
 		varLetraNom3=UnityEngine.Random.Range(65, 90);
 
-		varNombreFinal = string.Empty + (char)varLetraNom1 +(char)varLetraNom2 + (char)varLetraNom3;
-
-		return varNombreFinal;
+		return string.Empty + (char)varLetraNom1 +(char)varLetraNom2 + (char)varLetraNom3;
 	}
 
 

@@ -89,7 +89,7 @@ public class FinTorneoController : MonoBehaviour
 	private void establece_datos()
 	{
 		mis_puntos.text = Globale.puntos [pos_usuario - 1].ToString ();
-		mi_nombre.text = Globale.nombres [pos_usuario - 1].ToString ();
+		mi_nombre.text = Globale.nombres [pos_usuario - 1];
 		mi_tiempo.text = formato_tiempo (Globale.tiempos [pos_usuario - 1]);
 		mi_posicion.text = "POSITION " + pos_usuario;
 
@@ -119,14 +119,12 @@ public class FinTorneoController : MonoBehaviour
 	/// </summary>
 	private string formato_tiempo(float tiempo)
 	{
-		string tiempo_formateado = string.Empty;
 		float minutes = Mathf.Floor(tiempo / 60); 
 		float seconds = Mathf.Floor(tiempo % 60);
 		float milliseconds = Mathf.Floor(tiempo * 1000);
 
 		milliseconds %= 1000;
-		tiempo_formateado = string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, milliseconds);
-		return tiempo_formateado;
+		return string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, milliseconds);
 	}
 
 	/// <summary>
