@@ -516,9 +516,8 @@ public class ClasificacionController : MonoBehaviour {
         // Slot 2 is always between 0.69 and 9.62 seconds slower than the base time on this stage.
         // For example, with a base of 80 s it lands somewhere in 80.69–89.62.
         Globale.tiempos[2] = Globale.tiempos[2] + Globale.tiempo_tramo[5] + Random.Range(0.69f, 9.62f);
-        // Slot 3 has a higher lower bound (1.69 s), so on a single stage it can never beat the
-        // base time by less than that margin. It still can overtake slot 2, because the two ranges
-        // overlap.
+        // Slot 3 has a higher lower bound, so on a single stage it is always at least 1.69 s slower
+        // than the base time. It still can overtake slot 2, because the two ranges overlap.
         Globale.tiempos[3] = Globale.tiempos[3] + Globale.tiempo_tramo[5] + Random.Range(1.69f, 9.62f);
     }
 

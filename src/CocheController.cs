@@ -750,23 +750,23 @@ public class CocheController : MonoBehaviour
 	{
         if(cocheActual == 2)
         {
-			pregunta_precio.text = "" + "BUY THIS CAR"+ "\n" + "FOR " + 1000 + "$" + (" ?");
+			pregunta_precio.text = "BUY THIS CAR" + "\n" + "FOR " + 1000 + "$" + " ?";
         }
         else if(cocheActual == 3)
         {
-			pregunta_precio.text = "" + "BUY THIS CAR"+ "\n" + "FOR " + 1500 + "$" + (" ?");
+			pregunta_precio.text = "BUY THIS CAR" + "\n" + "FOR " + 1500 + "$" + " ?";
         }
         else if(cocheActual == 4)
         {
-			pregunta_precio.text = "" + "BUY THIS CAR"+ "\n" + "FOR " + 2000 + "$" + (" ?");
+			pregunta_precio.text = "BUY THIS CAR" + "\n" + "FOR " + 2000 + "$" + " ?";
         }
         else if(cocheActual == 5)
         {
-			pregunta_precio.text = "" + "BUY THIS CAR"+ "\n" + "FOR " + 3000 + "$" + (" ?");
+			pregunta_precio.text = "BUY THIS CAR" + "\n" + "FOR " + 3000 + "$" + " ?";
         }
         else if(cocheActual == 6)
         {
-			pregunta_precio.text = "" + "BUY THIS CAR"+ "\n" + "FOR " + 5000 + "$" + (" ?");
+			pregunta_precio.text = "BUY THIS CAR" + "\n" + "FOR " + 5000 + "$" + " ?";
         }
 
 		emergente_buy.SetActive (true);
